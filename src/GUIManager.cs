@@ -185,11 +185,11 @@ public class GUIManager : MonoBehaviour
 		gLives = Mathf.Clamp(gLives, 0, 3);
 		
 		// display UI icons
-		if (gLives <= lives.Length - 1 && animateLives == false)
+		if (Mathf.Min(originalLives, gLives) <= lives.Length - 1 && animateLives == false)
 		{
-			// With animateLives off, only the icon at the new count's index changes: shown on a
-			// gain, hidden on a loss. The check above skips indexes past the icon array.
-			lives[gLives].active = amount > 0 ? true : false;
+			// With animateLives off, only the icon at the lower of the old and new counts changes:
+			// shown on a gain, hidden on a loss. The check above skips indexes past the icon array.
+			lives[Mathf.Min(originalLives, gLives)].active = amount > 0 ? true : false;
 		}
 
 		// update text 

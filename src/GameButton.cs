@@ -63,13 +63,13 @@ public class GameButton : MonoBehaviour
 			GameEventManager.TriggerGameMenu();
 			break;
 		case ButtonType.URL_PELVEBEX:
-			GameManager.Instance.ClickedObtaVik();
+			GameManager.Instance.ClickedQuasaViaSoftware();
 			break;
 		case ButtonType.URL_APPLE:
 			GameManager.Instance.ClickedITunesStoreLink();
 			break;
 		case ButtonType.URL_LANLAZA:
-			GameManager.Instance.ClickedLanlaZaGames();
+			GameManager.Instance.ClickedMideLix();
 			break;
 		case ButtonType.URL_JALDEVIA:
 			GameManager.Instance.ClickedJaldevia();

@@ -36,7 +36,7 @@ public class GameControl : MonoBehaviour
 		}
 		
 		//[ if game mode is set to distance
-		if(GameManager.Instance.gMode == GameManager.GameMode.DISTANCE) {
+		if(GameManager.Instance.gMode == GameManager.GameMode.METERS) {
 			//[ display meters title
 			metersTitle.active = meters.active = true;
 			pointsTitle.active = points.active = false;

@@ -35,7 +35,7 @@ public class HighScore : MonoBehaviour
 			SubmitHighScore();
 			
 		//[ if game mode is distance
-		if(GameManager.Instance.gMode == GameManager.GameMode.DISTANCE)
+		if(GameManager.Instance.gMode == GameManager.GameMode.METERS)
 			//[ set player distance
 			SubmitHighDistance();
 		

@@ -57,7 +57,7 @@ public class LeaderBoard : MonoBehaviour
 		}
 		
 		//[ if game mode is distance
-		if(GameManager.Instance.gMode == GameManager.GameMode.DISTANCE) {
+		if(GameManager.Instance.gMode == GameManager.GameMode.METERS) {
 			//[ hide points board
 			txtSTitle.active = false;
 			
@@ -98,14 +98,12 @@ public class LeaderBoard : MonoBehaviour
 			{
 				txtSNames[i].text = "DEFAULT";
 				txtSScores[i].text = "0";
-				// Stored points names are lowercase and distance names uppercase, while the labels
-				// show "DEFAULT" in both.
-				PlayerPrefs.SetString("sName" + i, txtSNames[i].text.ToLower());
+				PlayerPrefs.SetString("sName" + i, txtSNames[i].text.ToUpper());
 				PlayerPrefs.SetInt("sScore" + i, int.Parse(txtSScores[i].text));
 			}
 		}	
 		//[ reset game distance
-		if(GameManager.Instance.gMode == GameManager.GameMode.DISTANCE) {
+		if(GameManager.Instance.gMode == GameManager.GameMode.METERS) {
 			for(int i = 0; i < GameManager.Instance.MaxScoreEntries; i++)
 			{
 				txtDNames[i].text = "DEFAULT";

@@ -36,11 +36,10 @@ public class ObjectRotator : MonoBehaviour
 		// rotateSpeed below.
 		tempSpeed = rotateSpeed;
 		
-		// Game speed overrides the inspector value only for NONE (45) and FAST (90); other speeds
-		// keep rotateSpeed as set.
+		// Game speed overrides the inspector value: NORMAL turns at 45 and FAST at 90.
 		if(GameManager.Instance)
 		{	
-			if(GameManager.Instance.gSpeed == GameManager.GameSpeed.NONE)
+			if(GameManager.Instance.gSpeed == GameManager.GameSpeed.NORMAL)
 			{
 				rotateSpeed = 45;
 			}

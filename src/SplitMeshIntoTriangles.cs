@@ -26,16 +26,15 @@ public class SplitMeshIntoTriangles : MonoBehaviour
 		{
 			int[] indices = M.GetTriangles(submesh);
 			
-			// Steps by six indices, two triangles per shard; an index count not divisible by six
-			// reads past the array end.
-			for (int i = 0; i < indices.Length; i += 6)
+			// Steps by three indices, one triangle per shard.
+			for (int i = 0; i < indices.Length; i += 3)
 			{
-				Vector3[] newVerts = new Vector3[6];
-				Vector3[] newNormals = new Vector3[6];
-				Vector2[] newUvs = new Vector2[6];
-				Vector4[] newTgnts = new Vector4[6];
+				Vector3[] newVerts = new Vector3[3];
+				Vector3[] newNormals = new Vector3[3];
+				Vector2[] newUvs = new Vector2[3];
+				Vector4[] newTgnts = new Vector4[3];
 				
-				for (int n = 0; n < 6; n++)
+				for (int n = 0; n < 3; n++)
 				{
 					int index = indices[i + n];
 					newVerts[n] = verts[index];
@@ -50,12 +49,11 @@ public class SplitMeshIntoTriangles : MonoBehaviour
 				mesh.uv = newUvs;
 				mesh.tangents = newTgnts;
 				
-				// Winds the first three vertices both ways so the shard shows from either side;
-				// vertices 3 to 5 are copied but left unused.
+				// Winds the three vertices both ways so the shard shows from either side.
 				mesh.triangles = new int[] { 0, 1, 2, 2, 1, 0 };
 				
 				// The name counter restarts at zero for each submesh, so names can repeat.
-				GameObject GO = new GameObject("Triangle " + (i / 6));
+				GameObject GO = new GameObject("Triangle " + (i / 3));
 				GO.transform.position = transform.position;
 				GO.transform.rotation = transform.rotation;
 				
