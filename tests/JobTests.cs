@@ -283,6 +283,9 @@ public class JobTests
 		UILabel points = Object.FindObjectsOfType<UILabel>().Single(l => l.name == "Points(Clone)");
 		Assert.Equal("1000+", points.text);
 		Assert.Equal(90f, points.transform.localScale.x);
+		Camera world = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<Camera>();
+		Vector3 over = GameObject.FindGameObjectWithTag("GUICamera").GetComponent<Camera>().ViewportToWorldPoint(world.WorldToViewportPoint(block.transform.position));
+		Assert.Equal(new Vector3(over.x, over.y, 0), points.transform.position);
 		Assert.Equal(1, Play.Count("Audio-MaxPoints"));
 	}
 
@@ -494,6 +497,71 @@ public class JobTests
 		Assert.False(PlayerPrefsX.GetBool("sound", true));
 		Assert.True(PlayerPrefsX.GetBool("missing", true));
 		Assert.False(PlayerPrefsX.GetBool("missing"));
+	}
+
+	[Fact]
+	public void EffectsHideScrollAndFormat()
+	{
+		Play.Boot();
+		Host.Load("Credits");
+		GameObject spark = new GameObject("Spark"), part = new GameObject("Part");
+		part.transform.parent = spark.transform;
+		part.AddComponent<MeshRenderer>();
+		part.AddComponent<BoxCollider>();
+		spark.AddComponent<DestroyAfterSeconds>().aliveTime = 1f;
+		new GameObject("Keeper").AddComponent<DoNotDestroy>();
+		GUIText fps = new GameObject("FPS").AddComponent<GUIText>();
+		fps.gameObject.AddComponent<FPSDisplay>();
+		UILabel score = new GameObject("Score").AddComponent<UILabel>();
+		score.text = "1234";
+		score.gameObject.AddComponent<UIDigits>();
+		GameObject belt = new GameObject("Belt"), beltPart = new GameObject("BeltPart");
+		beltPart.transform.parent = belt.transform;
+		beltPart.AddComponent<MeshRenderer>();
+		belt.AddComponent<TextureScroll>();
+		GameObject noise = new GameObject("Noise");
+		noise.AddComponent<MeshRenderer>();
+		noise.AddComponent<ScrollTextureOffset>();
+		Host.Step(0.02f);
+		Assert.Equal("FPS: 50.0", fps.text);
+		Assert.Equal("1,234", score.text);
+		Assert.False(part.GetComponent<Renderer>().enabled || part.collider.enabled);
+		Assert.Equal(new Vector2(0.005f, 0.005f), beltPart.GetComponent<Renderer>().material.mainTextureOffset);
+		Assert.InRange(noise.GetComponent<Renderer>().material.mainTextureOffset.x, -0.2f, 0.2f);
+		Play.Wait(1);
+		Assert.True(spark == null);
+		Host.Load("Credits");
+		Assert.Equal(1, Play.Count("Keeper"));
+	}
+
+	[Theory]
+	[InlineData(GameManager.GameSpeed.NORMAL, 45f)]
+	[InlineData(GameManager.GameSpeed.FAST, 90f)]
+	public void RotatorTurnsAtTheGameSpeedWhileSeen(GameManager.GameSpeed speed, float degrees)
+	{
+		Play.Boot().gSpeed = speed;
+		Host.Load("Credits");
+		new GameObject("Camera").AddComponent<Camera>().transform.position = new Vector3(0, 0, -10);
+		GameObject top = new GameObject("Top");
+		top.AddComponent<MeshRenderer>();
+		ObjectRotator rotator = top.AddComponent<ObjectRotator>();
+		rotator.rotateSpeed = 10;
+		Play.Wait(1);
+		Assert.Equal(degrees, top.transform.localEulerAngles.y, 1);
+		rotator.StopRotate();
+		Play.Wait(1);
+		rotator.ResumeRotate();
+		Play.Wait(1);
+		Assert.Equal(degrees + 10, top.transform.localEulerAngles.y, 1);
+		top.transform.position = new Vector3(100, 0, 0);
+		Play.Wait(0.1f);
+		float unseen = top.transform.localEulerAngles.y;
+		Play.Wait(1);
+		Assert.False(rotator.enabled);
+		Assert.Equal(unseen, top.transform.localEulerAngles.y);
+		top.transform.position = Vector3.zero;
+		Play.Wait(0.1f);
+		Assert.True(rotator.enabled);
 	}
 
 	[Fact]
