@@ -61,7 +61,6 @@ namespace UnityEngine
 			Host.scene.Add(this);
 		}
 
-		public GameObject gameObject { get { return this; } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 
 		public bool active
