@@ -292,9 +292,8 @@ public class JobTests
 	[Fact]
 	public void CrashCostsTheShieldOrALife()
 	{
-		GameManager manager = GameManager.Instance;
 		Ship ship = Play.Game(rows: false);
-		manager = GameManager.Instance;
+		GameManager manager = GameManager.Instance;
 		GUIManager gui = Play.One<GUIManager>();
 		ship.shieldGO.SetActiveRecursively(true);
 		GameObject first = Play.Spawn("Block0", 0, ship.transform.position.z);
