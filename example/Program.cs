@@ -11,10 +11,12 @@ public static class Program
 {
 	public const float FrameTime = 1f / 30f;
 	static Dictionary<UILabel, string> shown = new Dictionary<UILabel, string>();
+	static Dictionary<UILabel, string> drawn = new Dictionary<UILabel, string>();
 	static string level;
 
 	public static void Main()
 	{
+		Host.Drawn += () => drawn = Object.FindObjectsOfType<UILabel>().ToDictionary(l => l, l => l.text);
 		Levels.Start();
 		Report();
 		string line;
@@ -32,10 +34,13 @@ public static class Program
 	{
 		string[] words = line.Trim().Split(new[] { ' ' }, 2);
 		string rest = words.Length > 1 ? words[1].Trim() : "";
+		float number;
 		switch (words[0])
 		{
 		case "wait":
-			for (int i = (int)Math.Round(float.Parse(rest, CultureInfo.InvariantCulture) / FrameTime); i > 0; i--)
+			if (!float.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
+				goto default;
+			for (int i = (int)Math.Round(number / FrameTime); i > 0; i--)
 			{
 				Host.Step(FrameTime);
 				if (Application.loadedLevelName != level)
@@ -58,7 +63,9 @@ public static class Program
 				receiver.SendMessage(target[1]);
 			break;
 		case "axis":
-			Host.SetAxis("Horizontal", float.Parse(rest, CultureInfo.InvariantCulture));
+			if (!float.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
+				goto default;
+			Host.SetAxis("Horizontal", number);
 			break;
 		case "type":
 			UIInput input = Object.FindObjectsOfType<UIInput>().FirstOrDefault();
@@ -76,17 +83,17 @@ public static class Program
 		}
 	}
 
-	/// <summary>Prints the level when it changed and each label whose text changed.</summary>
+	/// <summary>Prints the level when it changed and each label whose drawn text changed.</summary>
 	static void Report()
 	{
 		if (Application.loadedLevelName != level)
 			Console.WriteLine("level: " + (level = Application.loadedLevelName));
-		foreach (UILabel label in Object.FindObjectsOfType<UILabel>())
+		foreach (KeyValuePair<UILabel, string> label in drawn)
 		{
 			string old;
-			if (shown.TryGetValue(label, out old) ? old != label.text : label.text != "")
-				Console.WriteLine(label.name + ": " + label.text);
-			shown[label] = label.text;
+			if (shown.TryGetValue(label.Key, out old) ? old != label.Value : label.Value != "")
+				Console.WriteLine(label.Key.name + ": " + label.Value);
+			shown[label.Key] = label.Value;
 		}
 	}
 }

@@ -249,6 +249,9 @@ namespace UnityEngine
 		static int frame;
 		static bool building;
 
+		/// <summary>Raised each frame when the cameras draw, after LateUpdate and before the end-of-frame coroutines.</summary>
+		public static event Action Drawn;
+
 		/// <summary>Clears every object, level, setting and stored value.</summary>
 		public static void Reset()
 		{
@@ -331,6 +334,8 @@ namespace UnityEngine
 			Resume(false);
 			Each("LateUpdate");
 			Camera.See();
+			if (Drawn != null)
+				Drawn();
 			Resume(true);
 			foreach (KeyValuePair<Object, double> d in destroys.Where(d => d.Value <= now + 1e-6).ToList())
 			{
