@@ -645,4 +645,30 @@ public class JobTests
 		GameEventManager.TriggerGameWon();
 		Assert.Equal("4 4", first + " " + second);
 	}
+
+	[Fact]
+	public void BlinkAndToggleHelpersEndAsAsked()
+	{
+		Ship ship = Play.Game(rows: false);
+		GUIManager gui = Play.One<GUIManager>();
+		Collider shield = ship.shieldGO.GetComponent<Collider>();
+		ship.shieldGO.SetActiveRecursively(false);
+		shield.enabled = false;
+		ship.StartCoroutine(ship.AnimateShieldObject(0.1f, 5, true, true));
+		gui.StartCoroutine(gui.AnimateObjectActive(gui.lives[0], 0.1f, 3, true, false));
+		gui.StartCoroutine(gui.AnimateObjectActive(gui.lives[1], 0.1f, 3, false, false));
+		string blinks = "";
+		for (Play.Wait(0.05f); blinks.Length < 24; Play.Wait(0.1f))
+			blinks += (ship.shieldGO.active ? "S" : "s") + (shield.enabled ? "C" : "c") + (gui.lives[0].active ? "I" : "i") + (gui.lives[1].active ? "J" : "j");
+		Assert.Equal("scijScIJscijScIjscIjSCIj", blinks);
+		
+		GameObject on = gui.lives[1], off = gui.lives[2];
+		gui.ToggleIconActive(on, off);
+		string toggled = on.active + " " + off.active;
+		gui.ToggleIconActive(on, off);
+		toggled += " " + on.active + " " + off.active;
+		off.SetActiveRecursively(false);
+		gui.ToggleIconActive(on, off);
+		Assert.Equal("True False False True False False", toggled + " " + on.active + " " + off.active);
+	}
 }
