@@ -20,14 +20,11 @@ public static class AudioHelper
 		if (clip == null)
 			return;
 		
-		AudioSource source = new GameObject(name).AddComponent<AudioSource>();
-		source.clip = clip;
-		source.volume = volume;
-		source.loop = loop;
-		source.Play();
+		GameObject audioObject = new GameObject(name);
+		Play(audioObject, clip, volume, loop);
 		
 		if (!loop)
-			Object.Destroy(source.gameObject, clip.length);
+			Object.Destroy(audioObject, clip.length);
 	}
 	
 	/// <summary>
@@ -37,11 +34,7 @@ public static class AudioHelper
 	public static GameObject CreateGetPlayAudioObject(AudioClip clip, float volume, bool loop, AnimationClip fadeClip, bool playFadeClip)
 	{
 		GameObject audioObject = new GameObject(clip != null ? clip.name : "Music");
-		AudioSource source = audioObject.AddComponent<AudioSource>();
-		source.clip = clip;
-		source.volume = volume;
-		source.loop = loop;
-		source.Play();
+		Play(audioObject, clip, volume, loop);
 		Object.DontDestroyOnLoad(audioObject);
 		
 		if (playFadeClip)
@@ -51,6 +44,15 @@ public static class AudioHelper
 			fade.Play();
 		}
 		return audioObject;
+	}
+	
+	static void Play(GameObject audioObject, AudioClip clip, float volume, bool loop)
+	{
+		AudioSource source = audioObject.AddComponent<AudioSource>();
+		source.clip = clip;
+		source.volume = volume;
+		source.loop = loop;
+		source.Play();
 	}
 	
 	/// <summary>
