@@ -17,7 +17,7 @@ public class Coin : MonoBehaviour
 	
 	private void Update()
 	{
-		tfm.Rotate(90f, coinSpeed * Time.deltaTime, 0);
+		tfm.Rotate(0, coinSpeed * Time.deltaTime, 0);
 	}
 
 	private void OnTriggerEnter(Collider other)
