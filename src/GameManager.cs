@@ -336,9 +336,10 @@ public class GameManager : MonoBehaviour
 		
 		// wait and return to menu
 		yield return new WaitForSeconds(12f);
-		// The credits stay up for 12 seconds before Menu loads. The coroutine survives the first
-		// load only because this object persists across scenes.
-		Application.LoadLevel("Menu");
+		// The credits stay up for 12 seconds before Menu loads, unless the player has left them.
+		// The coroutine survives the first load only because this object persists across scenes.
+		if (Application.loadedLevelName == "Credits")
+			Application.LoadLevel("Menu");
 		yield return null;
 	}
 	
