@@ -124,7 +124,7 @@ public class GUIManager : MonoBehaviour
 			txtScore.text = "0";
 		
 		if (txtLives != null)
-			txtLives.text = "0";
+			txtLives.text = gLives.ToString();
 		
 		if (txtLevel != null)
 			txtLevel.text = "0";
@@ -339,7 +339,7 @@ public class GUIManager : MonoBehaviour
 				txtScore.text = Mathf.Round(scoreCount).ToString();
 			}
 			// clean up at the end
-			else if (scoreCount != amount)
+			else
 			{
 				// The last frame shows the exact total, so no rounding from the easing is left on
 				// screen.
