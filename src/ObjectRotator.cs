@@ -32,10 +32,6 @@ public class ObjectRotator : MonoBehaviour
 		// Cached once here because Update uses it every frame.
 		TFM = transform;
 		
-		// Keeps the inspector speed so ResumeRotate can restore it even after Start overrides
-		// rotateSpeed below.
-		tempSpeed = rotateSpeed;
-		
 		// Game speed overrides the inspector value: NORMAL turns at 45 and FAST at 90.
 		if(GameManager.Instance)
 		{	
@@ -51,6 +47,8 @@ public class ObjectRotator : MonoBehaviour
 			
 		}
 		
+		// Keeps the speed set above so ResumeRotate can restore it.
+		tempSpeed = rotateSpeed;
 	}
 	
 	// Update is called once per frame
