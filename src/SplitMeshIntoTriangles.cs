@@ -38,9 +38,10 @@ public class SplitMeshIntoTriangles : MonoBehaviour
 				{
 					int index = indices[i + n];
 					newVerts[n] = verts[index];
-					newUvs[n] = uvs[index];
-					newNormals[n] = normals[index];
-					newTgnts[n] = tgnts[index];
+					// A mesh without uvs, normals or tangents gives empty arrays; the shard's stay zero.
+					if (uvs.Length > 0) newUvs[n] = uvs[index];
+					if (normals.Length > 0) newNormals[n] = normals[index];
+					if (tgnts.Length > 0) newTgnts[n] = tgnts[index];
 				}
 				
 				Mesh mesh = new Mesh();
