@@ -14,22 +14,11 @@ public class UIDigits : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 	
-		// Reformats every frame; the check on length alone relies on the label being reset to raw
-		// digits before a second comma could be added.
-		string txt = digits.text;
-		//insert the missing commas depending on the score digits count
-		switch(digits.text.Length)
-		{
-		// Four digits, e.g. 1234, become 1,234.
-		case 4:
-			txt = txt.Insert(1,",");
-			break;
-			
-		// Eight characters, e.g. 1234,567 after a first comma, become 1,234,567.
-		case 8:
-			txt = txt.Insert(5,",");
-			break;
-		}
+		// Reformats every frame from the bare digits, so commas already shown are not added twice.
+		string txt = digits.text.Replace(",", "");
+		//insert the missing commas every three digits from the right, e.g. 1234567 becomes 1,234,567
+		for (int i = txt.Length - 3; i > 0; i -= 3)
+			txt = txt.Insert(i, ",");
 		
 		digits.text = txt;
 	
