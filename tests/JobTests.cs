@@ -345,8 +345,13 @@ public class JobTests
 		GameEventManager.TriggerGameLivesUpdate(-2);
 		gui.OnLevelUpdate(2);
 		GameEventManager.TriggerGameRestart();
-		Assert.Equal("0 0 0 00:00", gui.txtScore.text + " " + gui.txtLives.text + " " + gui.txtLevel.text + " " + gui.txtTimes.text);
+		Assert.Equal("0 3 0 00:00", gui.txtScore.text + " " + gui.txtLives.text + " " + gui.txtLevel.text + " " + gui.txtTimes.text);
 		Assert.All(gui.lives, l => Assert.True(l.active));
+		// A zero-point event ends its count at once, so the next one eases alone.
+		GameEventManager.TriggerGameScoreUpdate(0);
+		GameEventManager.TriggerGameScoreUpdate(100);
+		Host.Step(Program.FrameTime);
+		Assert.Equal("19", gui.txtScore.text);
 	}
 
 	[Fact]
@@ -420,6 +425,9 @@ public class JobTests
 		Assert.Equal("Credits", Application.loadedLevelName);
 		Play.Wait(0.3f);
 		Assert.Equal("Menu", Application.loadedLevelName);
+		// Left early for a game, the credits no longer call the menu back.
+		Play.Run("click CREDITS", "wait 1.1", "click MENU", "wait 1.5", "click PLAY", "wait 11");
+		Assert.Equal("Game", Application.loadedLevelName);
 	}
 
 	[Fact]
@@ -438,6 +446,7 @@ public class JobTests
 		shield.AddComponent<BoxCollider>();
 		Play.Wait(0.1f);
 		Assert.False(coin.collider.enabled);
+		Assert.Equal(0f, coin.transform.localEulerAngles.x + coin.transform.localEulerAngles.z, 3);
 		Play.Wait(1.5f);
 		Assert.Equal(3f, coin.transform.localPosition.y);
 		Assert.Equal(0f, coin.GetComponent<TweenColor>().color.a);
@@ -551,7 +560,7 @@ public class JobTests
 		Play.Wait(1);
 		rotator.ResumeRotate();
 		Play.Wait(1);
-		Assert.Equal(degrees + 10, top.transform.localEulerAngles.y, 1);
+		Assert.Equal(degrees * 2, top.transform.localEulerAngles.y, 1);
 		top.transform.position = new Vector3(100, 0, 0);
 		Play.Wait(0.1f);
 		float unseen = top.transform.localEulerAngles.y;
