@@ -189,7 +189,7 @@ public class GUIManager : MonoBehaviour
 		{
 			// With animateLives off, only the icon at the lower of the old and new counts changes:
 			// shown on a gain, hidden on a loss. The check above skips indexes past the icon array.
-			lives[Mathf.Min(originalLives, gLives)].active = amount > 0 ? true : false;
+			lives[Mathf.Min(originalLives, gLives)].active = amount > 0;
 		}
 
 		// update text 
@@ -408,9 +408,6 @@ public class GUIManager : MonoBehaviour
 		// OnLivesUpdate. It then rebuilds the icons to show exactly gLives. It needs at least
 		// three icons, since indexes 0 to 2 are used directly.
 		int startCount = 0;
-		int tempLife = 0;
-		tempLife = gLives + 1;
-		tempLife = Mathf.Clamp(tempLife, 1, 3);
 		
 		// blink UI icons
 		while (startCount < count)

@@ -17,7 +17,7 @@ public class PlayerPrefsX
    	public static bool GetBool(string name)
    	{
        	// Any stored value other than 1, including a missing key read as 0, yields false.
-       	return PlayerPrefs.GetInt(name) == 1 ? true : false;
+       	return PlayerPrefs.GetInt(name) == 1;
    	}
     
     //set a default value for bool if key does not exist yet

@@ -43,11 +43,9 @@ public class SceneLoader : MonoBehaviour
 	{
 		if(isDone == false) {
 		// GetStreamProgressForLevel returns 0 to 1; it is scaled to 0 to 100 for the label.
-		float pr = Application.GetStreamProgressForLevel("Game") * 100f;
-		percentage = pr;
+		percentage = Application.GetStreamProgressForLevel("Game") * 100f;
 		
-		float flt = Mathf.RoundToInt(percentage);
-		digits.text = flt + "%";
+		digits.text = Mathf.RoundToInt(percentage) + "%";
 		progressBar.sliderValue = Application.GetStreamProgressForLevel("Game");
 		}
 		
