@@ -3,8 +3,8 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>One test a job of ../shared/JOBS.md, through the example's levels.</summary>
-public class JobTests
+/// <summary>One test for each part of the game, through the example's levels.</summary>
+public class GameTests
 {
 	[Fact]
 	public void BootShowsTheLoadingScreenThenTheLogos()
